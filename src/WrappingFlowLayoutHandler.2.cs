@@ -12,7 +12,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 	/// Places layoutable elements one after another and starts a new column (vertical) or row
 	/// (horizontal) when the next element would pass the far padded edge.
 	/// </summary>
-	public class WrappingFlowLayoutHandler : LayoutHandler<WrappingFlowLayoutDefinition, WrappingFlowLayoutHandler>
+	public partial class WrappingFlowLayoutHandler : LayoutHandler<WrappingFlowLayoutDefinition, WrappingFlowLayoutHandler>
 	{
 		/// <summary>
 		/// One entry per column or row in the last layout pass; an empty element list still yields

@@ -1,0 +1,9 @@
+namespace Zenlelio.WELVIREL.NGPS.Element
+{
+	public enum BoundsReference
+	{
+		Element,
+		PresentableObject,
+		PointBounds
+	}
+}

@@ -1,0 +1,9 @@
+namespace Zenlelio.WELVIREL.NGPS.Element
+{
+	/// <summary>
+	/// The root container of a report page.
+	/// </summary>
+	public class Page : Container
+	{
+	}
+}
