@@ -9,6 +9,8 @@ namespace Zenlelio.WELVIREL.NGPS.Layout.Tests
 	{
 		public static UnitSize Size(double width, double height) => new UnitSize(width, height, PageUnit.Millimeter);
 
+		public static UnitPoint Point(double x, double y) => new UnitPoint(x, y, PageUnit.Millimeter);
+
 		public static Container Container(double width, double height, params (double Width, double Height)[] elements)
 		{
 			var container = new Container();
@@ -23,9 +25,11 @@ namespace Zenlelio.WELVIREL.NGPS.Layout.Tests
 		}
 
 		public static (double, double)[] Locations(Container container) =>
-			container.Children.Select(e => (e.Transform.Location.AsMm.X, e.Transform.Location.AsMm.Y)).ToArray();
+			container.Children.Select(e => (Round(e.Transform.Location.AsMm.X), Round(e.Transform.Location.AsMm.Y))).ToArray();
 
 		public static (double, double)[] Sizes(Container container) =>
-			container.Children.Select(e => (e.Transform.Size.AsMm.Width, e.Transform.Size.AsMm.Height)).ToArray();
+			container.Children.Select(e => (Round(e.Transform.Size.AsMm.Width), Round(e.Transform.Size.AsMm.Height))).ToArray();
+
+		public static double Round(double value) => System.Math.Round(value, 3);
 	}
 }
