@@ -8,6 +8,8 @@ namespace Zenlelio.WELVIREL.NGPS.Element.Label
 	/// </summary>
 	public class LabelElement : Element
 	{
+		private const double MmPerInch = 25.4;
+
 		public string Text { get; set; } = string.Empty;
 
 		/// <summary>
@@ -19,9 +21,9 @@ namespace Zenlelio.WELVIREL.NGPS.Element.Label
 			using (var graphics = Graphics.FromImage(bitmap))
 			using (var font = new Font(FontFamily.GenericSansSerif, 10f))
 			{
-				graphics.PageUnit = GraphicsUnit.Millimeter;
+				graphics.PageUnit = GraphicsUnit.Pixel;
 				var size = graphics.MeasureString(Text, font);
-				return new UnitSize(size.Width, size.Height, PageUnit.Millimeter);
+				return new UnitSize(size.Width * MmPerInch / graphics.DpiX, size.Height * MmPerInch / graphics.DpiY, PageUnit.Millimeter);
 			}
 		}
 	}
