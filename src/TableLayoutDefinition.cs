@@ -268,10 +268,6 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
             }
         }
 
-        /// <summary>
-        /// HeaderHeight is neither written nor read, so it returns to its default after a save and
-        /// load.
-        /// </summary>
         public override void Serialize( IWritableNode node )
         {
             base.Serialize( node );
@@ -281,6 +277,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
             node.WriteSerializableElement( nameof( RowPadding ), RowPadding );
             node.WriteSerializableElement( nameof( ColPadding ), ColPadding );
             node.WriteSerializableElement( nameof( BorderPadding ), BorderPadding );
+            node.WriteSerializableElement( nameof( HeaderHeight ), HeaderHeight );
             // The element is named "Constrain", not the property name; Deserialize matches the
             // same name, so both must change together.
             node.WriteEnumElement( "Constrain", Constraint );
@@ -309,6 +306,10 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
                 case "BorderPadding":
                     _BorderPadding = node.ReadSerializableElement<Globals.UnitValue>();
+                    return true;
+
+                case "HeaderHeight":
+                    _HeaderHeight = node.ReadSerializableElement<Globals.UnitValue>();
                     return true;
 
                 case "NumberOfItems":
