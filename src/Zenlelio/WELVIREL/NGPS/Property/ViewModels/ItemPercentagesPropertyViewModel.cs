@@ -136,11 +136,11 @@ namespace Zenlelio.WELVIREL.NGPS.Property.ViewModels
 
                 if( clipData != null )
                 {
-                    isValid = ItemPercentages.Parse( clipData ).Values.Length == GetCount();
+                    isValid = ItemPercentages.Parse( clipData, CultureInfo.InvariantCulture ).Values.Length == GetCount();
 
                     if( isValid && performExecute )
                     {
-                        Model.Value = ItemPercentages.Parse( clipData );
+                        Model.Value = ItemPercentages.Parse( clipData, CultureInfo.InvariantCulture );
                     }
                 }
             }
