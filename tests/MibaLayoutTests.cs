@@ -36,12 +36,12 @@ namespace Zenlelio.WELVIREL.NGPS.Layout.Tests
 			_Container.Children.Add(_Image);
 		}
 
-		private LabelElement Label(double cadX, double cadY, bool bound = true, bool joined = true)
+		private LabelElement Label(double cadX, double cadY, bool bound = true, bool joined = true, bool located = true)
 		{
 			var label = new LabelElement { DataBinding = bound ? new DataBinding("Characteristic") : null };
 			label.Transform.Size = Build.Size(10, 5);
 			label.Transform.Location = Build.Point(60, 60);
-			_Cad.Locations[label] = new[] { new CadLocation(new Point(cadX, cadY)) };
+			_Cad.Locations[label] = located ? new[] { new CadLocation(new Point(cadX, cadY)) } : new CadLocation[0];
 			_Container.Children.Add(label);
 			if (joined)
 			{
@@ -60,9 +60,9 @@ namespace Zenlelio.WELVIREL.NGPS.Layout.Tests
 		[Fact]
 		public void LabelsMoveOutwardToTheBorderInTheDirectionOfTheirCadLocation()
 		{
-			var labels = new[] { Label(70, 22), Label(10, 22), Label(40, 5), Label(40, 30, bound: false), Label(40, 30, joined: false) };
+			var labels = new[] { Label(70, 22), Label(10, 22), Label(40, 5), Label(40, 30, bound: false), Label(40, 30, joined: false), Label(40, 30, located: false) };
 
-			Assert.Equal(new[] { (106.0, 41.0), (3.0, 41.0), (55.0, 3.0), (60.0, 60.0), (60.0, 60.0) }, Arrange(labels));
+			Assert.Equal(new[] { (106.0, 41.0), (3.0, 41.0), (55.0, 3.0), (60.0, 60.0), (60.0, 60.0), (60.0, 60.0) }, Arrange(labels));
 		}
 
 		[Fact]
