@@ -1,7 +1,6 @@
 namespace Zenlelio.WELVIREL.NGPS.Layout
 {
 	using System.Collections.Generic;
-	using System.ComponentModel;
 	using Zenlelio.WELVIREL.Globals;
 
 	/// <summary>
@@ -17,7 +16,6 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 		/// <summary>
 		/// Gets the container's size; a layout that takes paddings off overrides it.
 		/// </summary>
-		[Browsable(false)]
 		public virtual UnitSize AvailableLayoutSize => Container.LayoutRect.Size;
 
 		public virtual UnitRect LayoutRect => Container.LayoutRect;
