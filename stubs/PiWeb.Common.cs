@@ -40,6 +40,7 @@ namespace Zenlelio.WELVIREL.PiWeb.Common.Collections
 namespace Zenlelio.WELVIREL.PiWeb.Common.Localization
 {
 	using System;
+	using System.Collections.Concurrent;
 	using System.ComponentModel;
 	using System.Globalization;
 	using System.Linq;
@@ -48,8 +49,10 @@ namespace Zenlelio.WELVIREL.PiWeb.Common.Localization
 	/// <summary>Reads a string from the resources embedded under a type's full name; a missing key gives the key.</summary>
 	public static class ResourceHelper
 	{
+		private static readonly ConcurrentDictionary<Type, ResourceManager> Managers = new ConcurrentDictionary<Type, ResourceManager>();
+
 		public static string Get<T>(string key) => Get(typeof(T), key);
-		public static string Get(Type type, string key) => new ResourceManager(type).GetString(key) ?? key;
+		public static string Get(Type type, string key) => Managers.GetOrAdd(type, t => new ResourceManager(t)).GetString(key) ?? key;
 	}
 
 	/// <summary>Converts an enum value to and from its name in the enum's own resources.</summary>
