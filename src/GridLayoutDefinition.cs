@@ -53,8 +53,8 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 			set
 			{
 				// Unlike the other properties, this raises Changed even when the value is
-				// unchanged.
-				_Cols = value;
+				// unchanged. Values below one become one column.
+				_Cols = System.Math.Max(1, value);
 				OnChanged("Columns");
 			}
 		}
@@ -133,9 +133,9 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 					return true;
 
 				case "ColCount":
-					// Assigns the field directly, so loading raises no Changed notification and
-					// skips any property logic.
-					_Cols = node.ReadIntegerElement();
+					// Assigns the field directly, so loading raises no Changed notification; like
+					// the setter, it keeps at least one column.
+					_Cols = System.Math.Max(1, node.ReadIntegerElement());
 					return true;
 
 				default:

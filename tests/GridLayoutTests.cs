@@ -1,7 +1,9 @@
 namespace Zenlelio.WELVIREL.NGPS.Layout.Tests
 {
+	using System.Xml.Linq;
 	using Xunit;
 	using Zenlelio.WELVIREL.NGPS.Element;
+	using Zenlelio.WELVIREL.PiWeb.Serialization.Xml;
 
 	public class GridLayoutTests
 	{
@@ -13,6 +15,22 @@ namespace Zenlelio.WELVIREL.NGPS.Layout.Tests
 			container.PerformLayout();
 
 			Assert.Equal(new[] { (2.0, 2.0), (14.0, 2.0), (2.0, 9.0) }, Build.Locations(container));
+		}
+
+		[Fact]
+		public void GridWithNoColumnsSetOrLoadedLaysOutOneColumn()
+		{
+			var loaded = new GridLayoutDefinition();
+			XmlElementNode.Load(new XElement("Layout", new XElement("ColCount", 0)), loaded.Deserialize);
+			foreach (var definition in new[] { new GridLayoutDefinition { Columns = 0 }, loaded })
+			{
+				var container = Build.Container(100, 50, (10, 5), (10, 5));
+				container.Layout = definition;
+				container.PerformLayout();
+
+				Assert.Equal(1, definition.Columns);
+				Assert.Equal(new[] { (2.0, 2.0), (2.0, 9.0) }, Build.Locations(container));
+			}
 		}
 
 		[Fact]
