@@ -162,6 +162,10 @@ namespace Zenlelio.WELVIREL.NGPS.Layout {
             var sizes = new Size[columns, rows];
             var targetElements = new Element[columns, rows];
 
+            if (columns == 0 || rows == 0) {
+                return (targetElements, sizes);
+            }
+
             var i = 0;
             foreach (Element element in elements) {
                 int x;

@@ -1,10 +1,12 @@
 namespace Zenlelio.WELVIREL.NGPS.Layout.Tests
 {
 	using System.Drawing;
+	using System.Xml.Linq;
 	using Xunit;
 	using Zenlelio.WELVIREL.Globals;
 	using Zenlelio.WELVIREL.NGPS.Element;
 	using Zenlelio.WELVIREL.NGPS.Element.Label;
+	using Zenlelio.WELVIREL.PiWeb.Serialization.Xml;
 
 	public class TableLayoutTests
 	{
@@ -66,6 +68,17 @@ namespace Zenlelio.WELVIREL.NGPS.Layout.Tests
 			var container = Table(new TableLayoutDefinition { HeaderHeight = new UnitValue(5, PageUnit.Millimeter) });
 
 			Assert.Equal(new[] { (1.0, 6.0), (22.0, 6.0), (43.0, 6.0), (1.0, 15.0) }, Build.Locations(container));
+		}
+
+		[Fact]
+		public void ATableLoadedWithNoItemsPlacesNothing()
+		{
+			var definition = new TableLayoutDefinition();
+			XmlElementNode.Load(new XElement("Layout", new XElement("NumberOfItems", 0)), definition.Deserialize);
+			var container = Table(definition);
+
+			Assert.All(Build.Locations(container), location => Assert.Equal((0.0, 0.0), location));
+			Assert.Equal(new[] { (10.0, 5.0), (20.0, 5.0), (10.0, 8.0), (5.0, 5.0) }, Build.Sizes(container));
 		}
 
 		[Fact]
