@@ -88,7 +88,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
                         {
                             PerformStaticXAxisLayout(element, cellLocation, cellSize);
                         }
-                        else
+                        else if (!LayoutDefinition.AdjustElementWidth)
                         {
                             PerformStaticXAxisLayout(element, cellLocation, cellSize);
                         }
@@ -98,7 +98,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
                         {
                             PerformStaticYAxisLayout(element, cellLocation, cellSize);
                         }
-                        else
+                        else if (!LayoutDefinition.AdjustElementHeight)
                         {
                             PerformStaticYAxisLayout(element, cellLocation, cellSize);
                         }
