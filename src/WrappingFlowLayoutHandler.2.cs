@@ -93,7 +93,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
 				// need new column
 				if (bounds.Height + element.Margin.Vertical.AsMm + 2 * padding > layoutRect.Height ||
-					top + bounds.Height + element.Margin.Vertical.AsMm + rowPadding > layoutRect.Height - padding)
+					top + bounds.Height + element.Margin.Vertical.AsMm + rowPadding > layoutRect.Bottom - padding)
 				{
 					top = layoutRect.Y + padding + headerHeight;
 					// The new column is shifted by the widest element of the previous one; with
@@ -185,7 +185,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
 				// need new row
 				if (bounds.Width + element.Margin.Horizontal.AsMm + 2 * padding > layoutRect.Width ||
-					left + bounds.Width + element.Margin.Horizontal.AsMm + colPadding > layoutRect.Width - padding)
+					left + bounds.Width + element.Margin.Horizontal.AsMm + colPadding > layoutRect.Right - padding)
 				{
 					left = layoutRect.X + padding;
 					// Rows stack downwards by the tallest element of the previous row plus the row
