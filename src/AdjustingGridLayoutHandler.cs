@@ -157,12 +157,12 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
             var offsetX = cellLocation.X + element.Margin.Left;
 
-            var left = element.GetBounds();
+            var bounds = element.GetBounds();
             // Centres the element's current bounds horizontally within the cell minus its margins.
-            var x = offsetX.AsMm + (maxWidth.AsMm - left.Width) / 2.0;
+            var x = offsetX.AsMm + (maxWidth.AsMm - bounds.Width) / 2.0;
 
             // Only the offset from the current left edge is added, so the Y position is kept.
-            element.Transform.Location += new UnitPoint(new UnitValue(x - left.Left, PageUnit.Mm), default);
+            element.Transform.Location += new UnitPoint(new UnitValue(x - bounds.Left, PageUnit.Mm), default);
         }
 
         private void PerformStaticYAxisLayout(Element.Element element, UnitPoint cellLocation, UnitSize cellSize)
@@ -171,10 +171,10 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
             var offsetY = cellLocation.Y + element.Margin.Top;
 
-            var left = element.GetBounds();
-            var y = offsetY.AsMm + (maxHeight.AsMm - left.Height) / 2.0;
+            var bounds = element.GetBounds();
+            var y = offsetY.AsMm + (maxHeight.AsMm - bounds.Height) / 2.0;
 
-            element.Transform.Location += new UnitPoint(default, new UnitValue(y - left.Top, PageUnit.Mm));
+            element.Transform.Location += new UnitPoint(default, new UnitValue(y - bounds.Top, PageUnit.Mm));
         }
 
 
@@ -186,7 +186,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
                 var offsetX = cellLocation.X + element.Margin.Left;
 
-                var left = element.GetBounds();
+                var bounds = element.GetBounds();
 
                 // Fits the element's rendered shape (after its render transform) into the free
                 // cell area while keeping its aspect ratio.
@@ -200,7 +200,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
                 // Moves the left edge to the cell start, then adds x so the scaled visible width
                 // sits centred in the cell.
-                element.Transform.Location += new UnitPoint(LayoutStartPoint.X + offsetX - new UnitValue(left.Left, PageUnit.Mm), default);
+                element.Transform.Location += new UnitPoint(LayoutStartPoint.X + offsetX - new UnitValue(bounds.Left, PageUnit.Mm), default);
                 element.Transform.Location += new UnitPoint(x, default);
                 element.Transform.Size = new UnitSize(scaledSize.Width, element.Transform.Size.Height);
 
@@ -217,7 +217,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
                 var offsetY = cellLocation.Y + element.Margin.Top;
 
-                var left = element.GetBounds();
+                var bounds = element.GetBounds();
 
             // Same fit as the X axis, applied to the height and top edge only.
             var visibleSize = element.RenderTransform.TransformBounds(new Rect(fittingSize.AsMm)).Size;
@@ -228,7 +228,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
                     PageUnit.Mm);
                 var y = fittingSize.Height / 2.0 - visibleScaledSize.Height / 2.0;
 
-            element.Transform.Location += new UnitPoint(default, LayoutStartPoint.Y + offsetY - new UnitValue(left.Top, PageUnit.Mm));
+            element.Transform.Location += new UnitPoint(default, LayoutStartPoint.Y + offsetY - new UnitValue(bounds.Top, PageUnit.Mm));
             element.Transform.Location += new UnitPoint(default, y);
 
             element.Transform.Size = new UnitSize(element.Transform.Size.Width, scaledSize.Height);

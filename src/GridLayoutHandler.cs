@@ -27,10 +27,10 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 			for (int k = 0; k < elements.Count; k++)
 			{
 				var element = elements[k];
-				var index = k % cols;
+				var col = k % cols;
 				var row = k / cols;
 				bounds[element] = element.GetBounds(BoundsReference.Element);
-				colWidth[index] = System.Math.Max(colWidth[index], bounds[element].Width + element.Margin.Horizontal.AsMm);
+				colWidth[col] = System.Math.Max(colWidth[col], bounds[element].Width + element.Margin.Horizontal.AsMm);
 				rowHeight[row] = System.Math.Max(rowHeight[row], bounds[element].Height + element.Margin.Vertical.AsMm);
 			}
 
@@ -41,19 +41,19 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 			for (int k = 0; k < elements.Count; k++)
 			{
 				var element = elements[k];
-				var index = k % cols;
+				var col = k % cols;
 				var row = k / cols;
 
-				if (index > 0)
+				if (col > 0)
 				{
 					// The x offset accumulates across the row, so the column order must follow the
 					// element order.
-					x += colWidth[index - 1] + colPadding;
+					x += colWidth[col - 1] + colPadding;
 				}
 
 				// Column 0 resets x and moves y down by the previous row's height plus one
 				// padding.
-				if (index == 0)
+				if (col == 0)
 				{
 					x = colPadding;
 
@@ -64,7 +64,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 				}
 
 				// Centres the element within its cell using the column width and row height.
-				var xCell = LayoutStartPoint.AsMm.X + x + (colWidth[index] - bounds[element].Width + element.Margin.Horizontal.AsMm) / 2;
+				var xCell = LayoutStartPoint.AsMm.X + x + (colWidth[col] - bounds[element].Width + element.Margin.Horizontal.AsMm) / 2;
 				var yCell = LayoutStartPoint.AsMm.Y + y + (rowHeight[row] - bounds[element].Height + element.Margin.Vertical.AsMm) / 2;
 
 				var elementTransform = element.Transform;

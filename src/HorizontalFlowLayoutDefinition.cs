@@ -162,10 +162,10 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 		{
 			var builder = new StringBuilder();
 
-			var viewType = ResourceHelper.Get(typeof(LayoutOrientation), LayoutOrientation.Horizontal.ToString());
+			var orientation = ResourceHelper.Get(typeof(LayoutOrientation), LayoutOrientation.Horizontal.ToString());
 			// The labels are read from the FlowLayout resources, not from this class's own
 			// resources.
-			builder.Append(viewType).Append("; ").Append(ResourceHelper.Get(typeof (FlowLayout), "Prop.Padding")).Append(": ").Append(Padding.ToString());
+			builder.Append(orientation).Append("; ").Append(ResourceHelper.Get(typeof (FlowLayout), "Prop.Padding")).Append(": ").Append(Padding.ToString());
 
 			if (Reverse)
 			{

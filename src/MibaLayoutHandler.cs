@@ -77,13 +77,13 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
             // The grid is sized for the largest label plus padding: 96 mm over (20 + 2) mm gives 4
             // cells across.
-            int maxWide = (int) Math.Floor( layoutMm.Width / (boundsSize.Width + padding) );
-            int maxHigh = (int) Math.Floor( layoutMm.Height / (boundsSize.Height + padding) );
-            var math = new HolosLayoutHelper( layoutMm, maxWide, maxHigh ) { Center = imageCenter };
+            int colCount = (int) Math.Floor( layoutMm.Width / (boundsSize.Width + padding) );
+            int rowCount = (int) Math.Floor( layoutMm.Height / (boundsSize.Height + padding) );
+            var layoutHelper = new HolosLayoutHelper( layoutMm, colCount, rowCount ) { Center = imageCenter };
 
             Point[] targetPoints;
             bool[] arranged;
-            math.Generate( destinationPoints.ToArray(), out targetPoints, out arranged );
+            layoutHelper.Generate( destinationPoints.ToArray(), out targetPoints, out arranged );
 
             for( int i = 0; i < mibaElements.Count; i++ )
             {

@@ -158,7 +158,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout {
         /// Fills cells in the chosen direction: Horizontal fills across a row first, so with 3
         /// columns item 4 lands at column 1, row 1; otherwise items fill down a column first.
         /// </summary>
-        private static (Element[,] rowElements, Size[,] sizes) PrepareTableCells(IEnumerable<Element> elements, int columns, int rows, LayoutConstraint constraint, LayoutOrientation direction, bool usePreferredSize) {
+        private static (Element[,] cellContents, Size[,] sizes) PrepareTableCells(IEnumerable<Element> elements, int columns, int rows, LayoutConstraint constraint, LayoutOrientation direction, bool usePreferredSize) {
             var sizes = new Size[columns, rows];
             var targetElements = new Element[columns, rows];
 

@@ -176,7 +176,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 			var rowHeights = new List<UnitValue>();
 			var visibleItems = 0;
 
-			List<Element> itemsOfCol = new List<Element>(layoutableElements.Count);
+			List<Element> itemsOfRow = new List<Element>(layoutableElements.Count);
 			bool isFirstItem = true;
 
 			foreach (Element element in layoutableElements)
@@ -197,10 +197,10 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
 					if (this.LayoutDefinition.AdjustElementSizes)
 					{
-						foreach (var itemOfCol in itemsOfCol)
-							itemOfCol.Transform.Size = new UnitSize(itemOfCol.Transform.Size.Width, new UnitValue(maxHeight, PageUnit.Millimeter, false));
+						foreach (var itemOfRow in itemsOfRow)
+							itemOfRow.Transform.Size = new UnitSize(itemOfRow.Transform.Size.Width, new UnitValue(maxHeight, PageUnit.Millimeter, false));
 
-						itemsOfCol.Clear();
+						itemsOfRow.Clear();
 					}
 
 					rowHeights.Add(new UnitValue(maxHeight, PageUnit.Millimeter, false));
@@ -215,7 +215,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 													top - bounds.Top + element.Margin.Top.AsMm,
 													PageUnit.Millimeter);
 
-				itemsOfCol.Add(element);
+				itemsOfRow.Add(element);
 
 				if (layoutRect.Contains(element.GetBounds(BoundsReference.PresentableObject)))
 					visibleItems++;
@@ -228,8 +228,8 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
 			if (this.LayoutDefinition.AdjustElementSizes)
 			{
-				foreach (var itemOfCol in itemsOfCol)
-					itemOfCol.Transform.Size = new UnitSize(itemOfCol.Transform.Size.Width, new UnitValue(maxHeight, PageUnit.Millimeter, false));
+				foreach (var itemOfRow in itemsOfRow)
+					itemOfRow.Transform.Size = new UnitSize(itemOfRow.Transform.Size.Width, new UnitValue(maxHeight, PageUnit.Millimeter, false));
 			}
 
 			// Add last row
