@@ -300,7 +300,6 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 
 				if (l >= 0)
 				{
-					k = l;
 					i = l / m;
 					j = l - i * m;
 					// Stores the cell's top-left corner, rounded, as the label position.
@@ -350,12 +349,8 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
 				{
 					n /= n.Length;
 
-					Point q;
-					q = default(Point);
-					Point r;
-					r = default(Point);
-
-					visibilities[k] = ComputeTarget(p, n, out r) && ComputePosition(r, out q);
+					var q = default(Point);
+					visibilities[k] = ComputeTarget(p, n, out var r) && ComputePosition(r, out q);
 					positions[k] = q;
 				}
 				else

@@ -282,7 +282,7 @@ namespace Zenlelio.WELVIREL.NGPS.Layout {
         public static PropertyDescriptor CreateGroupPropertyDescriptor() {
             // Bundles the layout spacing settings and Reverse into one editor entry under
             // Appearance, at position 10 and expanded by default.
-            var result = new PropertyDescriptor("LayoutGroup") {
+            return new PropertyDescriptor("LayoutGroup") {
                 Name = ResourceHelper.Get<Container>("Prop.Layout"),
                 Description = ResourceHelper.Get<WrappingFlowLayoutDefinition>("Description"),
                 Category = new PropertyCategory(new I18NCategoryAttribute("Appearance", typeof(WellKnownCategories))),
@@ -291,7 +291,6 @@ namespace Zenlelio.WELVIREL.NGPS.Layout {
                                                                                                                                                          CollapseChildrenByDefault = false
                                                                                                                                                      }
             };
-            return result;
         }
 
         #endregion

@@ -44,7 +44,7 @@ namespace Zenlelio.WELVIREL.NGPS.Property.ViewModels
 
             // A null value counts as an empty ItemPercentages, so null and empty selections
             // compare as equal rather than as different values.
-            HasDifferentValues = !CompareHelper.HasOneDistinctValue( Model.Values.Select( value => value ?? new ItemPercentages() ), out var currentValue );
+            HasDifferentValues = !CompareHelper.HasOneDistinctValue( Model.Values.Select( value => value ?? new ItemPercentages() ), out _ );
 
             if( HasDifferentValues )
             {
