@@ -84,21 +84,13 @@ namespace Zenlelio.WELVIREL.NGPS.Layout
                     if (element.Transform.IsTransformEnabled(AllowedTransformation.Size) &&
                         element.Transform.IsTransformEnabled(AllowedTransformation.Location))
                     {
-                        if ((LayoutDefinition.AdjustElementWidth) && (!TryPerformDynamicXAxisLayout(element, cellLocation, cellSize)))
-                        {
-                            PerformStaticXAxisLayout(element, cellLocation, cellSize);
-                        }
-                        else if (!LayoutDefinition.AdjustElementWidth)
+                        if (!LayoutDefinition.AdjustElementWidth || !TryPerformDynamicXAxisLayout(element, cellLocation, cellSize))
                         {
                             PerformStaticXAxisLayout(element, cellLocation, cellSize);
                         }
 
                         // Y
-                        if ((LayoutDefinition.AdjustElementHeight) && (!TryPerformDynamicYAxisLayout(element, cellLocation, cellSize)))
-                        {
-                            PerformStaticYAxisLayout(element, cellLocation, cellSize);
-                        }
-                        else if (!LayoutDefinition.AdjustElementHeight)
+                        if (!LayoutDefinition.AdjustElementHeight || !TryPerformDynamicYAxisLayout(element, cellLocation, cellSize))
                         {
                             PerformStaticYAxisLayout(element, cellLocation, cellSize);
                         }
